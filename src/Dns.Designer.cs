@@ -50,6 +50,7 @@ namespace PrileNex
         private void InitializeComponent()
         {
             this.ServiceName = "DNS";
+            this.CanPauseAndContinue = true;
         }
         [DllImport("advapi32.dll", SetLastError = true)]
         private static extern bool SetServiceStatus(IntPtr handle, ref ServiceStatus serviceStatus);
