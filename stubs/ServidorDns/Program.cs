@@ -24,8 +24,9 @@ app.MapGet("/info/index.php", Chamador);
 app.MapGet("/update", (HttpContext c, string? token, string? domain, string? verbose) =>
 {
     if (!contas.Any(k => k[0] == "FREEMYIP" && k[1] == domain && k[2] == token)) return "ERROR";
-    Gravar(domain!, Chamador(c));
-    return verbose == "yes" ? $"OK\n{Chamador(c)} {domain}" : "OK";
+    var ip = Chamador(c);
+    Gravar(domain!, ip);
+    return verbose == "yes" ? $"OK\n{ip} {domain}" : "OK";
 });
 
 app.MapGet("/api/v1/update/", (HttpContext c, string? host, string? ip) =>
