@@ -32,7 +32,8 @@ app.MapGet("/update", (HttpContext c, string? token, string? domain, string? ver
 app.MapGet("/api/v1/update/", (HttpContext c, string? host, string? ip) =>
 {
     var cabecalho = c.Request.Headers.Authorization.ToString();
-    var logon = cabecalho.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(cabecalho[6..])) : "";
+    var bytes = new byte[cabecalho.Length];
+    var logon = cabecalho.StartsWith("Basic ") && Convert.TryFromBase64String(cabecalho[6..], bytes, out var n) ? Encoding.UTF8.GetString(bytes, 0, n) : "";
     var hosts = contas.Where(k => k[0] == "YDNS" && k[2] == logon).Select(k => k[1]).ToList();
     if (hosts.Count == 0) return Results.Text("unauthorized", statusCode: 401);
     if (!hosts.Contains(host ?? "")) return Results.Text("host not found", statusCode: 404);
