@@ -204,6 +204,8 @@ namespace PrileNex
                     _URI += "&ip=" + IpExterno();
                     logon = Conversions.ToString(My.MyProject.Computer.Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Services\\PrileNex", "Token0" + Conversions.ToString(i), null));
                 }
+                else
+                    continue;
                 String linha;
 
                 linha = Conversions.ToString(DateAndTime.Now) + " " + System.Text.RegularExpressions.Regex.Replace(_URI, "token=[^&]*", "token=***");

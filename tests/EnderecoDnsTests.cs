@@ -33,6 +33,14 @@ namespace PrileNex.Tests
             if (logon == LogonYdns) Assert.Contains(esperado + ip, log);
         }
 
+        [Fact]
+        public void TipoDesconhecidoNaoEnviaNadaNemInterrompeAsOutrasEntradas()
+        {
+            Registro("Ativar", "3", "Tipo01", "OUTRO", "Tipo02", "FREEMYIP", "Token02", TokenFree, "Dominio02", DominioFree, "Tipo03", "OUTRO");
+            new Dns().EnderecoDNS();
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(LerLog(), "Status DNS OK"));
+        }
+
         [Theory]
         [InlineData("0")]
         [InlineData("1")]
