@@ -142,6 +142,7 @@ namespace PrileNex
                     {
                         System.Net.NetworkInformation.Ping p = new System.Net.NetworkInformation.Ping();
                         var Retorno = p.Send("www.google.com.br");
+                        p.Dispose();
 
                         if (Retorno.Status == System.Net.NetworkInformation.IPStatus.Success)
                             Temporizador = Temporizador + 1;
@@ -274,6 +275,7 @@ namespace PrileNex
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 System.Net.WebClient Client = new System.Net.WebClient();
                 ipExterno = Client.DownloadString("https://www.ipservice.example/info/index.php?acao=ENDERECO");
+                Client.Dispose();
             }
             catch (Exception ex)
             {
