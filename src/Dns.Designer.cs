@@ -176,9 +176,6 @@ namespace PrileNex
 
         public void EnderecoDNS()
         {
-            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11;
-            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             System.Net.ServicePointManager.ServerCertificateValidationCallback = null;
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
@@ -272,7 +269,6 @@ namespace PrileNex
             {
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 System.Net.ServicePointManager.ServerCertificateValidationCallback = null;
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 System.Net.WebClient Client = new System.Net.WebClient();
                 ipExterno = Client.DownloadString("https://www.ipservice.example/info/index.php?acao=ENDERECO");
                 Client.Dispose();
