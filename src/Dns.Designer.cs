@@ -181,7 +181,7 @@ namespace PrileNex
 
             int i = 1;
             String TIPO = "", logon = "", _URI = "";
-            int ativado = (int)Conversions.ToInteger(My.MyProject.Computer.Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Services\\PrileNex", "Ativar", null));
+            int ativado = Conversions.ToInteger(My.MyProject.Computer.Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Services\\PrileNex", "Ativar", null));
 
             for (i = 1; i <= ativado; i++)
             {
